@@ -9,11 +9,17 @@ public static class Host
 {
     static readonly CultureInfo inv = CultureInfo.InvariantCulture;
 
-    /// <summary>Loads the scene and runs its first frame; prefsFile null keeps PlayerPrefs in memory.</summary>
+    /// <summary>Starts afresh at the scene; prefsFile null keeps PlayerPrefs in memory.</summary>
     public static void Start(string scene, string prefsFile)
     {
-        CultureInfo.CurrentCulture = inv;
         EngineHost.Reset(prefsFile);
+        Open(scene);
+    }
+
+    /// <summary>Loads the scene and runs its first frame.</summary>
+    public static void Open(string scene)
+    {
+        CultureInfo.CurrentCulture = inv;
         Scenes.Register();
         EngineHost.LoadScene(scene);
         EngineHost.Step();
