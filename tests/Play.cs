@@ -9,15 +9,14 @@ public sealed class Play : IDisposable
 {
     public readonly List<string> lines = new List<string>();
 
-    /// <summary>Starts at the scene with empty PlayerPrefs, after the given KEY=VALUE prefs are set.</summary>
+    /// <summary>
+    /// Starts at the scene with empty PlayerPrefs, after the given KEY=VALUE prefs are set;
+    /// GlobalManager's choices are as the test set them, and go back to their defaults after it.
+    /// </summary>
     public Play(string scene, params string[] prefs)
     {
         EngineHost.output = lines.Add;
         EngineHost.Reset(null);
-        GlobalManager.characterSelected = 1;
-        GlobalManager.triageSelected = 1;
-        GlobalManager.currentScenario = 1;
-        GlobalManager.scenarioLevel = string.Empty;
         foreach (string p in prefs) PlayerPrefs.SetInt(p.Split('=')[0], int.Parse(p.Split('=')[1]));
         Host.Open(scene);
     }
@@ -41,6 +40,10 @@ public sealed class Play : IDisposable
     public void Dispose()
     {
         EngineHost.Reset(null);
+        GlobalManager.characterSelected = 1;
+        GlobalManager.triageSelected = 1;
+        GlobalManager.currentScenario = 1;
+        GlobalManager.scenarioLevel = string.Empty;
         EngineHost.output = Console.WriteLine;
     }
 }
