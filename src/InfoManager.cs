@@ -10,6 +10,9 @@ public class InfoManager : MonoBehaviour
 {
     public UIToolkit MCTGUI;
     public AudioClip buttonSound;
+    string shareMessage = "Check out this awesome Mass Casualty Triage Simulator! http://simulator.example @example_sim";
+    string shareSubject = "Mass Casualty Triage Simulator";
+    string shareURL = "http://simulator.example";
 
     private UIButton buttonBack;
     private UIButton buttonTwitter;
@@ -152,48 +155,49 @@ public class InfoManager : MonoBehaviour
     
     void buttonTwitterPressed (UIButton sender)
     {
-
+        Application.OpenURL("http://twitter.com/example_sim");
     }
 
 //------------------------------------------------------------------------------
 
     void buttonFacebookPressed (UIButton sender)
     {
+        Application.OpenURL("https://www.facebook.com/example.sim");
     }
 
 //------------------------------------------------------------------------------
     
     void buttonFacebookSharePressed (UIButton sender)
     {
-
+        Application.OpenURL("https://www.facebook.com/sharer/sharer.php?u=" + System.Uri.EscapeDataString(shareURL) + "&quote=" + System.Uri.EscapeDataString(shareMessage));
     }
 
 //------------------------------------------------------------------------------
     
     void buttonTwitterSharePressed (UIButton sender)
     {
-
+        Application.OpenURL("https://twitter.com/intent/tweet?text=" + System.Uri.EscapeDataString(shareMessage));
     }
 
 //------------------------------------------------------------------------------
     
     void buttonEmailSharePressed (UIButton sender)
     {
-
+        Application.OpenURL("mailto:?subject=" + System.Uri.EscapeDataString(shareSubject) + "&body=" + System.Uri.EscapeDataString(shareMessage));
     }
 
 //------------------------------------------------------------------------------
     
     void buttonSMSSharePressed (UIButton sender)
     {
-
+        Application.OpenURL("sms:?body=" + System.Uri.EscapeDataString(shareMessage));
     }
 
 //------------------------------------------------------------------------------
     
     void buttonSupportPressed (UIButton sender)
     {
-
+        Application.OpenURL("mailto:support@studio.example");
     }
 
 //------------------------------------------------------------------------------

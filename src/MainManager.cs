@@ -70,6 +70,11 @@ public class MainManager : MonoBehaviour
         buttonSettings.pixelsFromTopRight(20, 20);
         buttonSettings.onTouchUpInside += buttonSettingsPressed;
         buttonSettings.touchDownSound = buttonSound;
+
+        buttonInformation = UIButton.create(MCTGUI, "Information.png", "Information.png", 0, 0, 20);
+        buttonInformation.pixelsFromTopRight(20, 95);
+        buttonInformation.onTouchUpInside += buttonInformationPressed;
+        buttonInformation.touchDownSound = buttonSound;
         
         buttonPlayPaula = UIButton.create(MCTGUI, "Paula_en.png", "Paula_en.png", 0, 0, 20);
         buttonPlayPaula.pixelsFromTopLeft(320, 60);

@@ -423,10 +423,12 @@ public class PlayManager : MonoBehaviour
     
     public void InTriageMode()
     {
-        // Entering triage mode advances directly from step 3 to step 4, once only.
+        // Entering triage mode advances directly from step 3 to step 4, once only, and stops the
+        // fallback timer as LookComplete and MoveComplete do.
         if(!inTriageModeComplete)
     	{
     		inTriageModeComplete = true;
+    		defaultTmerStarted = false;
     		tutorialStep++;
     		ShowTutorialText();
     	}

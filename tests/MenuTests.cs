@@ -136,3 +136,29 @@ public class MenuTests
         }
     }
 }
+
+public class InfoTests
+{
+    [Fact]
+    public void InfoScreenOpensFromTheMenuAndEachButtonWorks()
+    {
+        using Play p = new Play("01Main");
+        p.Do("tap Information.png", "wait 1");
+        Assert.Contains("level 10Info", p.lines);
+        foreach (string image in new[] { "Twitter.png", "Facebook.png", "Share-to-FB.png", "Share-to-TW.png", "Email-Friends.png", "sms.png", "Contact-Support.png", "Legal.png", "Review-App.png" })
+        {
+            int before = p.lines.Count;
+            p.Do("tap " + image);
+            Assert.Single(p.lines.Skip(before), l => l.StartsWith("url "));
+        }
+        Assert.Contains("url http://twitter.com/example_sim", p.lines);
+        Assert.Contains(p.lines, l => l.StartsWith("url https://twitter.com/intent/tweet?text=Check%20out"));
+        Assert.Contains(p.lines, l => l.StartsWith("url mailto:?subject="));
+        Assert.Contains(p.lines, l => l.StartsWith("url sms:?body=Check%20out"));
+        Assert.Contains("url mailto:support@studio.example", p.lines);
+        p.Do("tap Invite-FB.png", "tap Invite-FB.png");
+        Assert.Equal(4, p.Pref("totalFriendsInvited"));
+        p.Do("tap Back.png", "wait 1");
+        Assert.Equal("level 01Main", p.lines.Last(l => l.StartsWith("level")));
+    }
+}
