@@ -95,6 +95,16 @@ public class LevelTests
     }
 
     [Fact]
+    public void TheVitalSignsPageLeavesNoTextBehindWhenReadForLongerThanTheFallbackTime()
+    {
+        using Play p = new Play("01_part1");
+        p.Do("wait 8.1", "tap Yes.png", "drag 200 0", "wait 5.1", "tap Yes.png", "doubleclick 512 500", "wait 11.5", "tap Yes.png", "wait 2.1", "tap Yes.png");
+        Walk(p, "Train_01b");
+        p.Do("wait 20", "tap Yes.png");
+        Assert.DoesNotContain(p.Screen(), l => l.StartsWith("text Capillary Refill") || l.StartsWith("text Heart rate") || l.StartsWith("text Respiration rate"));
+    }
+
+    [Fact]
     public void AcademyPartTwoEndsAfterBothAndTheDebriefNamesEachAnswerInTheChosenMethod()
     {
         // Seed 13: Train_01b has a head wound (Sieve Urgent, START and SALT Immediate), Train_02b a
