@@ -216,7 +216,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return position; } }
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && held && !wasHeld; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && !held && wasHeld; }
 
         /// <summary>"Mouse X" and "Mouse Y": the mouse's move this frame, a tenth per pixel.</summary>
         public static float GetAxis(string axisName)

@@ -263,7 +263,5 @@ namespace UnityEngine
         }
         public void CancelInvoke(string methodName) { EngineHost.invokes.RemoveAll(i => i.owner == this && i.methodName == methodName); }
         public bool IsInvoking(string methodName) { return EngineHost.invokes.Exists(i => i.owner == this && i.methodName == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }
