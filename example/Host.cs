@@ -33,9 +33,9 @@ public static class Host
         switch (w[0])
         {
             case "wait": EngineHost.Run(float.Parse(arg, inv)); break;
-            case "tap": Touch(arg, true, true); break;
-            case "press": Touch(arg, true, false); break;
-            case "release": Touch(arg, false, true); break;
+            case "tap": Touch(w, true, true); break;
+            case "press": Touch(w, true, false); break;
+            case "release": Touch(w, false, true); break;
             case "swipe":
                 foreach (UISwipeDetector d in UISwipeDetector.all.ToArray())
                     d.swipe(arg == "left" ? SwipeDirection.left : SwipeDirection.right);
@@ -51,9 +51,13 @@ public static class Host
         }
     }
 
-    static void Touch(string image, bool down, bool up)
+    /// <summary>IMAGE, or IMAGE N: the Nth visible button showing it, in the order screen lists them.</summary>
+    static void Touch(string[] w, bool down, bool up)
     {
-        UIButton b = UIButton.find(image);
+        string image = w.Length > 1 ? w[1] : "";
+        UIButton b = w.Length > 2
+            ? UIObject.all.OfType<UIButton>().Where(o => o.visible && o.image == image).ElementAtOrDefault(int.Parse(w[2], inv) - 1)
+            : UIButton.find(image);
         if (b == null)
         {
             EngineHost.output("error no visible button " + image);
