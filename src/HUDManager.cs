@@ -62,9 +62,12 @@ public class HUDManager : MonoBehaviour
 		    //Get the rest of the seconds to display
 		    float fSeconds = Mathf.RoundToInt(fElapsedTime % 60);
 
-		    //Seconds sometimes go to 60 sec
+		    //Seconds sometimes round up to 60 sec, which is the next minute
 		    if(fSeconds == 60)
+		    {
 			    fSeconds = 0f;
+			    fMinutes++;
+		    }
 
 		    //format string with 0(min):00(sec)
 		    textTime = string.Format("{0:00}:{1:00}",fMinutes,fSeconds);

@@ -14,6 +14,7 @@ public class SoundTrack : MonoBehaviour {
 
 	UIText	DS18;
 	UITextInstance	soundTrackCredit;
+	IEnumerator	fade;
 
 	// Use this for initialization
 	void Start () {
@@ -23,26 +24,29 @@ public class SoundTrack : MonoBehaviour {
 	}
 
 	public	static	void	startSoundTrack() {
-		// Stopping every coroutine keeps two fades from driving the volume at once.
+		// Stopping every coroutine keeps two fades from driving the volume at once; the credit of
+		// an earlier start goes with its coroutine.
 		instance.StopAllCoroutines();
+		if (instance.soundTrackCredit != null) instance.soundTrackCredit.destroy();
 
 		instance.audio.volume = 0f;
 		instance.audio.Play();
-		instance.StartCoroutine(instance.FadeAudio(instance.timer,0f, instance.volumeMax));
+		instance.StartCoroutine(instance.fade = instance.FadeAudio(instance.timer,0f, instance.volumeMax));
 		instance.StartCoroutine(instance.displayCredits());
 	}
 
 	public	static	void	fadeScoreSoundTrack() {
-		instance.StopAllCoroutines();
+		// Only the running fade stops, so the credit still fades out and goes.
+		instance.StopCoroutine(instance.fade);
 		float	start = instance.audio.volume;
 		// With the default volumeMax of 0.15, this fade raises the music to 0.4.
-		instance.StartCoroutine(instance.FadeAudio(0.8f, start, 0.4f));
+		instance.StartCoroutine(instance.fade = instance.FadeAudio(0.8f, start, 0.4f));
 	}
 
 	public	static	void	stopSoundTrack() {
-		instance.StopAllCoroutines();
+		instance.StopCoroutine(instance.fade);
 		float	start = instance.audio.volume;
-		instance.StartCoroutine(instance.FadeAudio(0.8f, start , 0f));
+		instance.StartCoroutine(instance.fade = instance.FadeAudio(0.8f, start , 0f));
 	}
 
 	/// <summary>

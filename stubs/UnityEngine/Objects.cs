@@ -232,6 +232,7 @@ namespace UnityEngine
     {
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal MonoBehaviour owner;
+        internal IEnumerator routine;
         internal string methodName;
         internal double waitUntil;
         internal Coroutine waitFor;
@@ -255,6 +256,7 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, methodName); }
+        public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutine(this, routine); }
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null); }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)

@@ -348,7 +348,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
         {
-            Coroutine co = new Coroutine { owner = owner, methodName = methodName, lastFrame = frame };
+            Coroutine co = new Coroutine { owner = owner, methodName = methodName, routine = routine, lastFrame = frame };
             if (routine == null)
             {
                 co.done = true;
@@ -364,6 +364,12 @@ namespace UnityEngine
         {
             foreach (Coroutine co in coroutines)
                 if (co.owner == owner && (methodName == null || co.methodName == methodName)) co.done = true;
+        }
+
+        internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            foreach (Coroutine co in coroutines)
+                if (co.owner == owner && co.routine == routine) co.done = true;
         }
 
         /// <summary>Runs the coroutine to its next yield: null waits a frame, WaitForSeconds its time, an IEnumerator runs nested.</summary>
