@@ -220,12 +220,12 @@ public class HUDManager : MonoBehaviour
 	public static void moveHUDTutorial ()
 	{
 		instance.buttonHUD.positionTo(1f, new Vector3(766f, -20f, 0), Easing.Sinusoidal.easeInOut);
-		UIAnimation move2 = instance.textTimer.positionTo(1f, new Vector3(815f, -33f, 0), Easing.Sinusoidal.easeInOut);
-		UIAnimation move3 = instance.textCount.positionTo(1f, new Vector3(952f, -33f, 0), Easing.Sinusoidal.easeInOut);
+		UIAnimation moveTimer = instance.textTimer.positionTo(1f, new Vector3(815f, -33f, 0), Easing.Sinusoidal.easeInOut);
+		UIAnimation moveCount = instance.textCount.positionTo(1f, new Vector3(952f, -33f, 0), Easing.Sinusoidal.easeInOut);
 
 		// Once the tweens end, positions are reset with the same anchors createHUD uses, so later
 		// layout matches the non-tutorial HUD.
-		move2.onComplete = delegate { instance.textTimer.pixelsFromTopRight(33, 140); };
-		move3.onComplete = delegate { instance.textCount.pixelsFromTopRight(33, 30); };
+		moveTimer.onComplete = delegate { instance.textTimer.pixelsFromTopRight(33, 140); };
+		moveCount.onComplete = delegate { instance.textCount.pixelsFromTopRight(33, 30); };
 	}
 }

@@ -70,8 +70,8 @@ public class Manager_03_Briefing : MonoBehaviour
 		subtitlesText.pixelsFromBottom(70);
 		subtitlesText.alignMode = UITextAlignMode.Center;
 		// Hidden immediately, then faded in over five seconds once the instant fade completes.
-		UIAnimation a = subtitlesText.alphaTo(0.001f,0,Easing.Sinusoidal.easeOut);
-        a.onComplete = () => { subtitlesText.alphaTo(5f,1,Easing.Sinusoidal.easeOut); };
+		UIAnimation hideSubtitles = subtitlesText.alphaTo(0.001f,0,Easing.Sinusoidal.easeOut);
+        hideSubtitles.onComplete = () => { subtitlesText.alphaTo(5f,1,Easing.Sinusoidal.easeOut); };
 		
 		screenBase = UIButton.create(MCTGUI,"screen_base.png","screen_base.png",0,0,20);
 		screenBase.pixelsFromTop(10);
@@ -102,8 +102,8 @@ public class Manager_03_Briefing : MonoBehaviour
 		buttonBack.onTouchUpInside += buttonBackPressed;
 		buttonBack.touchDownSound = buttonSound;
 		
-		UIAnimation c = buttonBack.alphaTo(0.001f,0,Easing.Sinusoidal.easeOut);
-        c.onComplete = () => { buttonBack.alphaTo(5f,1,Easing.Sinusoidal.easeOut); };
+		UIAnimation hideBack = buttonBack.alphaTo(0.001f,0,Easing.Sinusoidal.easeOut);
+        hideBack.onComplete = () => { buttonBack.alphaTo(5f,1,Easing.Sinusoidal.easeOut); };
 		
 		displayGoogleCredits();
 		

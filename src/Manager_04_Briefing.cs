@@ -57,15 +57,15 @@ public class Manager_04_Briefing : MonoBehaviour
 		subtitlesText = DS30.addTextInstance("City of Bristol, United Kingdom",0,0, 1f, 18);
 		subtitlesText.pixelsFromBottom(70);
 		subtitlesText.alignMode = UITextAlignMode.Center;
-		UIAnimation a = subtitlesText.alphaTo(0.001f,0,Easing.Sinusoidal.easeOut);
-        a.onComplete = () => { subtitlesText.alphaTo(5f,1,Easing.Sinusoidal.easeOut); };
+		UIAnimation hideSubtitles = subtitlesText.alphaTo(0.001f,0,Easing.Sinusoidal.easeOut);
+        hideSubtitles.onComplete = () => { subtitlesText.alphaTo(5f,1,Easing.Sinusoidal.easeOut); };
 		
 		buttonBack = UIButton.create(MCTGUI,"Back_Red.png","Back_Red.png",0,0,20);
 		buttonBack.pixelsFromTopLeft(20,20);
 		buttonBack.onTouchUpInside += buttonBackPressed;
 		buttonBack.touchDownSound = buttonSound;
-		UIAnimation b = buttonBack.alphaTo(0.001f, 0f, Easing.Sinusoidal.easeOut);
-		b.onComplete = () => { buttonBack.alphaTo(5f,1,Easing.Sinusoidal.easeOut); };
+		UIAnimation hideBack = buttonBack.alphaTo(0.001f, 0f, Easing.Sinusoidal.easeOut);
+		hideBack.onComplete = () => { buttonBack.alphaTo(5f,1,Easing.Sinusoidal.easeOut); };
 		
 		// Seven shots; the last timing of 99999 is never reached by elapsed time alone, so shot 6
 		// starts only once shot 5 finishes.

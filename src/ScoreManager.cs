@@ -120,13 +120,13 @@ public class ScoreManager : MonoBehaviour {
 		buttonBack.touchDownSound = buttonSound;
 		// A near-instant fade to zero keeps Back invisible until displayBack fades it in after the
 		// count-up.
-		UIAnimation ani30 = buttonBack.alphaTo(0.001f, 0.0f, Easing.Sinusoidal.easeInOut);
+		buttonBack.alphaTo(0.001f, 0.0f, Easing.Sinusoidal.easeInOut);
 
 		buttonDebrief = UIButton.create(MCTGUI,"DebriefButton.png","DebriefButton.png", 0, 0, 18);
 		buttonDebrief.pixelsFromTopRight(415,310);
 		buttonDebrief.onTouchUpInside += buttonDebriefPressed;
 		buttonDebrief.touchDownSound = buttonSound;
-		UIAnimation ani32 = buttonDebrief.alphaTo(0.001f, 0.0f, Easing.Sinusoidal.easeInOut);
+		buttonDebrief.alphaTo(0.001f, 0.0f, Easing.Sinusoidal.easeInOut);
 
 	}
 	
@@ -341,10 +341,10 @@ public class ScoreManager : MonoBehaviour {
 	}
 
 	void	displayBack() {
-		UIAnimation ani30 = buttonBack.alphaTo(1.0f, 1.0f, Easing.Sinusoidal.easeOut);
+		buttonBack.alphaTo(1.0f, 1.0f, Easing.Sinusoidal.easeOut);
 	}
 
 	void	displayDebrief() {
-		UIAnimation ani32 = buttonDebrief.alphaTo(1.0f, 1.0f, Easing.Sinusoidal.easeOut);
+		buttonDebrief.alphaTo(1.0f, 1.0f, Easing.Sinusoidal.easeOut);
 	}
 }

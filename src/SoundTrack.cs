@@ -72,12 +72,12 @@ public class SoundTrack : MonoBehaviour {
 		soundTrackCredit = DS18.addTextInstance("Music: " + TrackName + " by " + TrackArtist,0,0,1,18);
 
 		soundTrackCredit.pixelsFromBottomLeft(20,20);
-		UIAnimation ani1 = soundTrackCredit.alphaTo(0.01f, 0f, Easing.Sinusoidal.easeInOut);
+		soundTrackCredit.alphaTo(0.01f, 0f, Easing.Sinusoidal.easeInOut);
 		yield return new WaitForSeconds(2f);
-		UIAnimation ani2 = soundTrackCredit.alphaTo(2f, 1f, Easing.Sinusoidal.easeOut);
+		soundTrackCredit.alphaTo(2f, 1f, Easing.Sinusoidal.easeOut);
 		yield return new WaitForSeconds(4f);
-		UIAnimation ani3 = soundTrackCredit.alphaTo(2f, 0f, Easing.Sinusoidal.easeIn);
-		ani3.onComplete = delegate() {
+		UIAnimation ani = soundTrackCredit.alphaTo(2f, 0f, Easing.Sinusoidal.easeIn);
+		ani.onComplete = delegate() {
 			soundTrackCredit.destroy();
 		};
 	}

@@ -37,10 +37,10 @@ public class StatsManager : MonoBehaviour {
 	/// exceed the largest id.
 	/// </summary>
 	public static void updateScenario(int scenarioID, float timing, int[] scenarioLocked) {
-		UIAnimation ani = instance.statsBG.alphaTo(timing/2,0f, Easing.Sinusoidal.easeOut);
-		UIAnimation ani2 = instance.textScore.alphaTo(timing/2,0f, Easing.Sinusoidal.easeOut);
-		UIAnimation ani3 = instance.textStars.alphaTo(timing/2,0f, Easing.Sinusoidal.easeOut);
-		UIAnimation ani4 = instance.textTime.alphaTo(timing/2,0f, Easing.Sinusoidal.easeOut);
+		instance.statsBG.alphaTo(timing/2,0f, Easing.Sinusoidal.easeOut);
+		instance.textScore.alphaTo(timing/2,0f, Easing.Sinusoidal.easeOut);
+		instance.textStars.alphaTo(timing/2,0f, Easing.Sinusoidal.easeOut);
+		UIAnimation ani = instance.textTime.alphaTo(timing/2,0f, Easing.Sinusoidal.easeOut);
 
 		// Otherwise the background stays hidden.
 		instance.statsBG.hidden = true;
@@ -50,7 +50,7 @@ public class StatsManager : MonoBehaviour {
 			instance.statsBG.hidden = false;
 			// All four fades share a duration, so this one finishing marks the point to swap the
 			// text.
-			ani4.onComplete = delegate() {
+			ani.onComplete = delegate() {
 				instance.changeStats(scenarioID,timing);
 			};
 		}
@@ -78,10 +78,10 @@ public class StatsManager : MonoBehaviour {
 		instance.textTime.text = timeString;
 		instance.textTime.pixelsFromTopLeft(295,Mathf.RoundToInt(603 - instance.textTime.width/2));
 
-		UIAnimation ani = instance.statsBG.alphaTo(timing/2,1f, Easing.Sinusoidal.easeIn);
-		UIAnimation ani2 = instance.textScore.alphaTo(timing/2,1f, Easing.Sinusoidal.easeIn);
-		UIAnimation ani3 = instance.textStars.alphaTo(timing/2,1f, Easing.Sinusoidal.easeIn);
-		UIAnimation ani4 = instance.textTime.alphaTo(timing/2,1f, Easing.Sinusoidal.easeIn);
+		instance.statsBG.alphaTo(timing/2,1f, Easing.Sinusoidal.easeIn);
+		instance.textScore.alphaTo(timing/2,1f, Easing.Sinusoidal.easeIn);
+		instance.textStars.alphaTo(timing/2,1f, Easing.Sinusoidal.easeIn);
+		instance.textTime.alphaTo(timing/2,1f, Easing.Sinusoidal.easeIn);
 	}
 
 	/// <summary>
