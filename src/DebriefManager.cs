@@ -249,8 +249,8 @@ public class DebriefManager : MonoBehaviour
 				instance.image01 = instance.scenarioNum +"_"+ instance.partNum +"_01";
 				// Rates are rounded to whole numbers for display, so 71.6 becomes "72". The text
 				// "0" is later used to detect a casualty with no pulse.
-				instance.heartRate01 = Mathf.RoundToInt(heartRate).ToString();;
-				instance.respirationRate01 = Mathf.RoundToInt(respirationRate).ToString();;
+				instance.heartRate01 = Mathf.RoundToInt(heartRate).ToString();
+				instance.respirationRate01 = Mathf.RoundToInt(respirationRate).ToString();
 				instance.refillTime01 = refillTime;
 				instance.avpu01 = avpu;
 				// Each comma in the awareness text becomes a line break, so "Alert,Voice" shows on
@@ -265,8 +265,8 @@ public class DebriefManager : MonoBehaviour
 				break;
 			case "Train_02b":
 				instance.image02 = instance.scenarioNum +"_"+ instance.partNum +"_02";
-				instance.heartRate02 = Mathf.RoundToInt(heartRate).ToString();;
-				instance.respirationRate02 = Mathf.RoundToInt(respirationRate).ToString();;
+				instance.heartRate02 = Mathf.RoundToInt(heartRate).ToString();
+				instance.respirationRate02 = Mathf.RoundToInt(respirationRate).ToString();
 				instance.refillTime02 = refillTime;
 				instance.avpu02 = avpu;
 				instance.avpu02 = instance.avpu02.Replace(",", "\n");
@@ -277,8 +277,8 @@ public class DebriefManager : MonoBehaviour
 				break;
 			case "Train_03b":
 				instance.image03 = instance.scenarioNum +"_"+ instance.partNum +"_03";
-				instance.heartRate03 = Mathf.RoundToInt(heartRate).ToString();;
-				instance.respirationRate03 = Mathf.RoundToInt(respirationRate).ToString();;
+				instance.heartRate03 = Mathf.RoundToInt(heartRate).ToString();
+				instance.respirationRate03 = Mathf.RoundToInt(respirationRate).ToString();
 				instance.refillTime03 = refillTime;
 				instance.avpu03 = avpu;
 				instance.avpu03 = instance.avpu03.Replace(",", "\n");
@@ -289,8 +289,8 @@ public class DebriefManager : MonoBehaviour
 				break;
 			case "Train_04b":
 				instance.image04 = instance.scenarioNum +"_"+ instance.partNum +"_04";
-				instance.heartRate04 = Mathf.RoundToInt(heartRate).ToString();;
-				instance.respirationRate04 = Mathf.RoundToInt(respirationRate).ToString();;
+				instance.heartRate04 = Mathf.RoundToInt(heartRate).ToString();
+				instance.respirationRate04 = Mathf.RoundToInt(respirationRate).ToString();
 				instance.refillTime04 = refillTime;
 				instance.avpu04 = avpu;
 				instance.avpu04 = instance.avpu04.Replace(",", "\n");
@@ -403,7 +403,7 @@ public class DebriefManager : MonoBehaviour
 		
 		// Slot 1 is filled only if setCasualtyStats was called with "Train_01b". buttonBackPressed
 		// uses casualty01 being non-null to decide whether to destroy these elements.
-		if(image01 != (null) ){
+		if(image01 != null){
 			casualty01 = UIButton.create (MCTGUI, image01 +".png", image01 +".png", 0, 0, 18);
 			casualty01.pixelsFromTopLeft(90, 5);
 			
@@ -466,7 +466,7 @@ public class DebriefManager : MonoBehaviour
 		// buttonBackPressed destroys all four without checking.
 		debriefBG2 = UIButton.create(MCTGUI, "DebriefBG.png", "DebriefBG.png", 0, 0, 20);
 		debriefBG2.pixelsFromTopRight(85, 3);
-		if(image02 != (null) ){
+		if(image02 != null){
 			casualty02 = UIButton.create(MCTGUI, image02 +".png", image02 +".png", 0, 0, 18);
 			casualty02.pixelsFromTopLeft(90, 517);
 			blood02 = UIButton.create(MCTGUI, "blood.png", "blood.png", 0, 0, 18);
@@ -517,7 +517,7 @@ public class DebriefManager : MonoBehaviour
 		
 		debriefBG3 = UIButton.create(MCTGUI, "DebriefBG.png", "DebriefBG.png", 0, 0, 20);
 		debriefBG3.pixelsFromBottomLeft(20, 3);
-		if(image03 != (null) ){
+		if(image03 != null){
 			casualty03 = UIButton.create (MCTGUI, image03 +".png", image03 +".png", 0, 0, 18);
 			casualty03.pixelsFromTopLeft(425, 5);
 			blood03 = UIButton.create(MCTGUI, "blood.png", "blood.png", 0, 0, 18);
@@ -566,7 +566,7 @@ public class DebriefManager : MonoBehaviour
 		
 		debriefBG4 = UIButton.create(MCTGUI, "DebriefBG.png", "DebriefBG.png", 0, 0, 20);
 		debriefBG4.pixelsFromBottomRight(20, 3);
-		if(image04 != (null) ){
+		if(image04 != null){
 			casualty04 = UIButton.create(MCTGUI, image04 +".png", image04 +".png", 0, 0, 18);
 			casualty04.pixelsFromTopLeft(425, 517);
 			blood04 = UIButton.create(MCTGUI, "blood.png", "blood.png", 0, 0, 18);

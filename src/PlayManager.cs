@@ -123,7 +123,7 @@ public class PlayManager : MonoBehaviour
    	 
    		// Records where the scene set the main camera, so the fly-in from the overview ends there.
    		mainCameraPosition = Camera.main.transform.position;
-   		mainCameraRotation = Camera.main.transform.rotation.eulerAngles;;
+   		mainCameraRotation = Camera.main.transform.rotation.eulerAngles;
     
     	Camera.main.transform.position = overviewPosition.transform.position;
     	Camera.main.transform.rotation = overviewPosition.transform.rotation;

@@ -136,7 +136,7 @@ public class ScoreManager : MonoBehaviour {
 		int		totalCasualties = HUDManager.getHUDTotal();
 
 		correctString = correct.ToString() + "/" + totalCasualties.ToString() + " correct";
-		percentageCorrect = (float)correct / (float)totalCasualties;
+		percentageCorrect = (float)correct / totalCasualties;
 		percentageCorrectString = string.Format("{0:00}",percentageCorrect * 100);
 
 		float	totalAllowance = totalCasualties * allowancePerCasualty;
@@ -144,7 +144,7 @@ public class ScoreManager : MonoBehaviour {
 		// This is the allowance divided by the time taken, capped at 2.5. With 10 casualties the
 		// allowance is 600 s, so 300 s gives 2.0 and 200 s gives 3.0, which is capped. A time of
 		// zero gives infinity, and the cap turns that into 2.5 too.
-		percentageTime = 1.0f / ((float)timeTaken / totalAllowance);
+		percentageTime = 1.0f / (timeTaken / totalAllowance);
 		if (percentageTime >= 2.5f) percentageTime = 2.5f;
 		percentageTimeString = string.Format("{0:00}",percentageTime * 100);
 
