@@ -39,15 +39,15 @@ public class Manager_04_01 : MonoBehaviour
 		// A value of 1 picks the paula prefab; any other value falls back to the justin prefab.
 		if(GlobalManager.characterSelected == 1)
 		{
-			GameObject c = (GameObject)Instantiate(paulaPrefab);
-			c.transform.position = startPosition;
-			c.transform.eulerAngles = startRotation;
+			GameObject player = (GameObject)Instantiate(paulaPrefab);
+			player.transform.position = startPosition;
+			player.transform.eulerAngles = startRotation;
 		}
 		else
 		{
-			GameObject c = (GameObject)Instantiate(justinPrefab);
-			c.transform.position = startPosition;
-			c.transform.eulerAngles = startRotation;
+			GameObject player = (GameObject)Instantiate(justinPrefab);
+			player.transform.position = startPosition;
+			player.transform.eulerAngles = startRotation;
 		}
 		
 		

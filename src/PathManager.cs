@@ -28,32 +28,32 @@ public class PathManager : MonoBehaviour
     DS30 = new UIText("DroidSans30", "DroidSans30.png");
     
     
-    string tmpStr = string.Empty;
+    string scenarioTitle = string.Empty;
     // Any scenario outside 1 to 4 leaves the title, scenarioNum and scenarioName empty, so the
     // image names and PlayerPrefs keys lose their prefix.
     switch(GlobalManager.currentScenario) {
     case 1:
-    	tmpStr = "The Academy";
+    	scenarioTitle = "The Academy";
     	scenarioNum = "01";
     	scenarioName = "Academy";
     	break;
     case 2:
-    	tmpStr = "Avon Valley Train";
+    	scenarioTitle = "Avon Valley Train";
     	scenarioNum = "02";
     	scenarioName = "Train";
     	break;
     case 3:
-    	tmpStr = "Virginia Bus";
+    	scenarioTitle = "Virginia Bus";
     	scenarioNum = "03";
     	scenarioName = "Bus";
     	break;
     case 4:
-    	tmpStr = "Bristol Bombing";
+    	scenarioTitle = "Bristol Bombing";
     	scenarioNum = "04";
     	scenarioName = "City";
     	break;
     }
-    textScenarioTitle = DS36.addTextInstance(tmpStr, 0f, 0f, 1.0f, 19);
+    textScenarioTitle = DS36.addTextInstance(scenarioTitle, 0f, 0f, 1.0f, 19);
     textScenarioTitle.pixelsFromTop(50);
     buttonBack = UIButton.create(this.MCTGUI, "Back.png", "Back.png", 0, 0, 20);
     buttonBack.pixelsFromTopLeft(20, 20);

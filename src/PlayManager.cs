@@ -48,7 +48,7 @@ public class PlayManager : MonoBehaviour
   	
   private bool			dialogActive;
   
-  private string[]	tutorialTextText;
+  private string[]	tutorialText;
   private float[]	tutorialTime;
   
   private int	tutorialStep;
@@ -57,7 +57,7 @@ public class PlayManager : MonoBehaviour
   private float	timerStart;
   private bool	tutorialTimerStarted;
   
-  private bool	defaultTmerStarted;
+  private bool	defaultTimerStarted;
   private float	defaultTimeLimit = 15;
   private float	defaultTiming;
   private float	defaultStart;
@@ -71,26 +71,26 @@ public class PlayManager : MonoBehaviour
   void Awake()
   {
   		// Tutorial setup
-  		tutorialTextText	= new string[7];
+  		tutorialText	= new string[7];
   		// Step 3 has no timer use: it advances through InTriageMode, not through Update.
   		tutorialTime		= new float[7];
   		
-  		tutorialTextText[0]	= "Welcome to the Academy.\n\nI will guide you through the basics\nof using the training simulator.\n\nLOOKING AROUND\nClick and drag the mouse across the screen\nto look around.\n\nClick the green check mark to try it yourself.";
+  		tutorialText[0]	= "Welcome to the Academy.\n\nI will guide you through the basics\nof using the training simulator.\n\nLOOKING AROUND\nClick and drag the mouse across the screen\nto look around.\n\nClick the green check mark to try it yourself.";
   		tutorialTime[0]		= 5f;
   		
-  		tutorialTextText[1]	= "MOVEMENT\n\nTo move around, double click\nanywhere on the ground.\n\nClick the green check mark to try it yourself.";
+  		tutorialText[1]	= "MOVEMENT\n\nTo move around, double click\nanywhere on the ground.\n\nClick the green check mark to try it yourself.";
   		tutorialTime[1]		= 10f;
   		
-  		tutorialTextText[2]	= "DISPLAY\n\nThis displays your timer\nand the number of casualties triaged.\n\n\n\n\n\nClick the green check mark to continue.";
+  		tutorialText[2]	= "DISPLAY\n\nThis displays your timer\nand the number of casualties triaged.\n\n\n\n\n\nClick the green check mark to continue.";
   		tutorialTime[2]		= 2f;
   		
-  		tutorialTextText[3]	= "TRIAGE\n\nYou need to be close to the\ncasualty in order to triage them.\n\nThey will become highlighted\nwhen you are close enough.\n\nApproach the male casualty and click on him\nto enter the Triage Mode.\n\nClick the green check mark to proceed.\n";
+  		tutorialText[3]	= "TRIAGE\n\nYou need to be close to the\ncasualty in order to triage them.\n\nThey will become highlighted\nwhen you are close enough.\n\nApproach the male casualty and click on him\nto enter the Triage Mode.\n\nClick the green check mark to proceed.\n";
   		tutorialTime[3]		= 5f;
   		
-  		tutorialTextText[4]	= "VITAL SIGNS\n\n\n\n\n\n\n\n\n\nClick the green check mark to triage the patient.\n";
+  		tutorialText[4]	= "VITAL SIGNS\n\n\n\n\n\n\n\n\n\nClick the green check mark to triage the patient.\n";
   		tutorialTime[4]		= 25f;
   		
-  		tutorialTextText[5]	= string.Empty;
+  		tutorialText[5]	= string.Empty;
   		// Step 5 is blank with a huge time so the tutorial never leaves it on a timer;
   		// tutorialStep would otherwise run past the arrays, which hold seven entries.
   		tutorialTime[5]		= 1000000000f;
@@ -179,12 +179,12 @@ public class PlayManager : MonoBehaviour
     {    
     	// Fallback: if the player doesn't finish the step within 15 seconds the same page is shown
     	// again, without advancing.
-    	if(defaultTmerStarted)
+    	if(defaultTimerStarted)
     	{
     		defaultTiming = Time.time - defaultStart;
     		if(defaultTiming >= defaultTimeLimit)
     		{
-    			defaultTmerStarted = false;
+    			defaultTimerStarted = false;
     			tutorialTimerStarted = false;
     			ShowTutorialText();
     		}
@@ -198,7 +198,7 @@ public class PlayManager : MonoBehaviour
     		if(timing >= tutorialTime[tutorialStep])
     		{
     			tutorialTimerStarted = false;
-    			defaultTmerStarted = false;
+    			defaultTimerStarted = false;
     			
                 tutorialStep++;
     			ShowTutorialText();
@@ -355,7 +355,7 @@ public class PlayManager : MonoBehaviour
     
         character.SendMessage("DeactivateCharacter");
     
-        createDialog(tutorialTextText[tutorialStep]);
+        createDialog(tutorialText[tutorialStep]);
     }
     
     void buttonYesPressed(UIButton sender)
@@ -367,12 +367,12 @@ public class PlayManager : MonoBehaviour
     	{
     	case 0:
     	    character.SendMessage("ActivateLook");
-    	    defaultTmerStarted = true;
+    	    defaultTimerStarted = true;
     	    defaultStart = Time.time;
     		break;
     	case 1:
     	    character.SendMessage("ActivateCharacter");
-    	    defaultTmerStarted = true;
+    	    defaultTimerStarted = true;
     	    defaultStart = Time.time;
             break;
     	case 2:
@@ -383,13 +383,13 @@ public class PlayManager : MonoBehaviour
     	case 3:
     	    character.SendMessage("ActivateCharacter");
     	    Train_01b.SendMessage("ActivateHighlight");
-    	    defaultTmerStarted = true;
+    	    defaultTimerStarted = true;
     	    defaultStart = Time.time;
             break;
     	case 4:
     	    // Both timers stop so nothing redraws a dialog while the trainee is in triage mode.
     	    tutorialTimerStarted = false;
-    	  	defaultTmerStarted = false;
+    	  	defaultTimerStarted = false;
     	    hideVitalSignsTutorial();
     	    Train_01b.SendMessage("ActivateTriageMode");
     		break;
@@ -404,7 +404,7 @@ public class PlayManager : MonoBehaviour
     	if(!lookComplete && !tutorialTimerStarted)
     	{
     		tutorialTimerStarted = true;
-    		defaultTmerStarted = false;
+    		defaultTimerStarted = false;
     		timerStart = Time.time;
     		lookComplete = true;
     	}
@@ -415,7 +415,7 @@ public class PlayManager : MonoBehaviour
     	if(!moveComplete && !tutorialTimerStarted)
     	{
     		tutorialTimerStarted = true;
-    		defaultTmerStarted = false;
+    		defaultTimerStarted = false;
     		timerStart = Time.time;
     		moveComplete = true;
     	}
@@ -428,7 +428,7 @@ public class PlayManager : MonoBehaviour
         if(!inTriageModeComplete)
     	{
     		inTriageModeComplete = true;
-    		defaultTmerStarted = false;
+    		defaultTimerStarted = false;
     		tutorialStep++;
     		ShowTutorialText();
     	}
