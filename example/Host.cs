@@ -27,36 +27,36 @@ public static class Host
 
     public static void Do(string line)
     {
-        string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length == 0 || w[0].StartsWith("#")) return;
-        string arg = w.Length > 1 ? w[1] : "";
-        switch (w[0])
+        string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) return;
+        string arg = words.Length > 1 ? words[1] : "";
+        switch (words[0])
         {
             case "wait": EngineHost.Run(float.Parse(arg, inv)); break;
-            case "tap": Touch(w, true, true); break;
-            case "press": Touch(w, true, false); break;
-            case "release": Touch(w, false, true); break;
+            case "tap": Touch(words, true, true); break;
+            case "press": Touch(words, true, false); break;
+            case "release": Touch(words, false, true); break;
             case "swipe":
                 foreach (UISwipeDetector d in UISwipeDetector.all.ToArray())
                     d.swipe(arg == "left" ? SwipeDirection.left : SwipeDirection.right);
                 EngineHost.Step();
                 break;
-            case "click": Click(Point(w), 1); break;
-            case "doubleclick": Click(Point(w), 2); break;
-            case "touch": TouchAt(Point(w)); break;
-            case "drag": Drag(float.Parse(arg, inv), float.Parse(w[2], inv)); break;
+            case "click": Click(Point(words), 1); break;
+            case "doubleclick": Click(Point(words), 2); break;
+            case "touch": TouchAt(Point(words)); break;
+            case "drag": Drag(float.Parse(arg, inv), float.Parse(words[2], inv)); break;
             case "screen": PrintScreen(); break;
             case "prefs": foreach (string p in EngineHost.Prefs()) EngineHost.output(p); break;
-            default: EngineHost.output("error unknown command " + w[0]); break;
+            default: EngineHost.output("error unknown command " + words[0]); break;
         }
     }
 
     /// <summary>IMAGE, or IMAGE N: the Nth visible button showing it, in the order screen lists them.</summary>
-    static void Touch(string[] w, bool down, bool up)
+    static void Touch(string[] words, bool down, bool up)
     {
-        string image = w.Length > 1 ? w[1] : "";
-        UIButton b = w.Length > 2
-            ? UIObject.all.OfType<UIButton>().Where(o => o.visible && o.image == image).ElementAtOrDefault(int.Parse(w[2], inv) - 1)
+        string image = words.Length > 1 ? words[1] : "";
+        UIButton b = words.Length > 2
+            ? UIObject.all.OfType<UIButton>().Where(o => o.visible && o.image == image).ElementAtOrDefault(int.Parse(words[2], inv) - 1)
             : UIButton.find(image);
         if (b == null)
         {
@@ -76,15 +76,15 @@ public static class Host
     }
 
     /// <summary>X Y as numbers, or the name of an object, taken at its screen point.</summary>
-    static Vector3 Point(string[] w)
+    static Vector3 Point(string[] words)
     {
         float x, y;
-        if (w.Length > 2 && float.TryParse(w[1], NumberStyles.Float, inv, out x) && float.TryParse(w[2], NumberStyles.Float, inv, out y))
+        if (words.Length > 2 && float.TryParse(words[1], NumberStyles.Float, inv, out x) && float.TryParse(words[2], NumberStyles.Float, inv, out y))
             return new Vector3(x, y, 0);
-        GameObject go = GameObject.Find(w[1]);
+        GameObject go = GameObject.Find(words[1]);
         if (go == null)
         {
-            EngineHost.output("error no object " + w[1]);
+            EngineHost.output("error no object " + words[1]);
             return new Vector3(-1, -1, 0);
         }
         return Camera.main.WorldToScreenPoint(go.transform.position);

@@ -40,7 +40,7 @@ public class UIButton : UIObject
 	public void touchDown()
 	{
 		if (touchDownSound != null)
-			AudioSource.PlayClipAtPoint(touchDownSound, new Vector3(0f, 0f, 0f));
+			AudioSource.PlayClipAtPoint(touchDownSound, Vector3.zero);
 		if (onTouchDown != null)
 			onTouchDown(this);
 	}

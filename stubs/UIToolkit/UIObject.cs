@@ -19,7 +19,7 @@ public class UIObject
 	bool destroyed;
 	bool centered;
 
-	public Vector3 scale = new Vector3(1f, 1f, 1f);
+	public Vector3 scale = Vector3.one;
 	public float alpha = 1f;
 	public bool hidden;
 

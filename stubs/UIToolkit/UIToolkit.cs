@@ -38,6 +38,6 @@ public class UIToolkit : MonoBehaviour
 
 	internal static bool alive(UIToolkit toolkit)
 	{
-		return (object)toolkit != null && toolkit;
+		return toolkit;
 	}
 }

@@ -30,7 +30,6 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string loadedLevelName { get { return EngineHost.sceneName; } }
         /// <summary>Loads at the end of the frame, as Unity does.</summary>
         public static void LoadLevel(string name) { EngineHost.pendingLoad = name; }
         public static void OpenURL(string url) { EngineHost.output("url " + url); }
@@ -62,7 +61,6 @@ namespace UnityEngine
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { int v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
         public static void SetInt(string key, int value) { Values[key] = value; Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
 
         public static void Save()
         {
@@ -385,14 +383,14 @@ namespace UnityEngine
                         co.stack.Pop();
                         continue;
                     }
-                    object y = top.Current;
-                    if (y is IEnumerator nested)
+                    object yielded = top.Current;
+                    if (yielded is IEnumerator nested)
                     {
                         co.stack.Push(nested);
                         continue;
                     }
-                    if (y is WaitForSeconds w) co.waitUntil = now + w.seconds;
-                    if (y is Coroutine other) co.waitFor = other;
+                    if (yielded is WaitForSeconds w) co.waitUntil = now + w.seconds;
+                    if (yielded is Coroutine other) co.waitFor = other;
                     return;
                 }
             }

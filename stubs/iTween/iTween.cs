@@ -223,6 +223,6 @@ public class iTween : MonoBehaviour
 
 	static bool alive(UnityEngine.Object o)
 	{
-		return (object)o != null && o;
+		return o;
 	}
 }
