@@ -1,4 +1,4 @@
-// Jobs 9, 10 and 11, the train, bus and city briefings, and job 5's briefing row on the path screen.
+// The train, bus and city briefings, and the briefing row on the path screen.
 using System.Globalization;
 using UnityEngine;
 using Xunit;
@@ -8,7 +8,7 @@ public class BriefingTests
     /// <summary>Runs frames until S seconds after the briefing's Start (its first frame, at 0.02 s).</summary>
     static void At(Play p, float s)
     {
-        p.Do("wait " + (s + 0.02f - Time.time).ToString("0.00", CultureInfo.InvariantCulture));
+        p.Do("wait " + (s + EngineHost.frameTime - Time.time).ToString("0.00", CultureInfo.InvariantCulture));
     }
 
     /// <summary>The call is not heard before S seconds; just after, it has played and its subtitle shows.</summary>

@@ -1,4 +1,4 @@
-// Jobs 6, 7, 8 and 12 to 17: the levels, triage, HUD, score panel, debrief, leaving and touch, and the rules they rest on.
+// The levels, triage, HUD, score panel, debrief, leaving and touch, and the rules they rest on.
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -115,7 +115,7 @@ public class LevelTests
             (2, "STARTBase.png", "STARTDelayed.png", "STARTImmediate.png", "Delayed", "Immediate", "Immediate"),
             (3, "SALTBase.png", "SALTDelayed.png", "SALTExpectant.png", "Delayed", "Immediate", "Expectant"),
         };
-        foreach (var (method, panel, wrong, right, chosen, answer, answer2) in methods)
+        foreach (var (method, panel, wrong, right, chosen, firstAnswer, secondAnswer) in methods)
         {
             UnityEngine.Random.seed = 13;
             GlobalManager.triageSelected = method;
@@ -133,8 +133,8 @@ public class LevelTests
             p.Do("tap DebriefButton.png");
             Assert.Equal(new[]
             {
-                "text Incorrect", "text You selected:\\n   " + chosen, "text The correct answer:\\n   " + answer,
-                "text Correct", "text You selected:\\n   " + answer2, "text The correct answer:\\n   " + answer2,
+                "text Incorrect", "text You selected:\\n   " + chosen, "text The correct answer:\\n   " + firstAnswer,
+                "text Correct", "text You selected:\\n   " + secondAnswer, "text The correct answer:\\n   " + secondAnswer,
             }, p.Screen().Where(l => Regex.IsMatch(l, "^text (Correct|Incorrect|You selected|The correct)")));
             Assert.DoesNotContain("button StatsBG.png", p.Screen());
             p.Do("tap Back_Red.png");
@@ -146,13 +146,13 @@ public class LevelTests
     [Fact]
     public void TrainBusAndCityPartsLoadFromThePathScreenAndEndAfterFourTriages()
     {
-        foreach (int n in new[] { 2, 3, 4 })
+        foreach (int scenario in new[] { 2, 3, 4 })
             foreach (int part in new[] { 1, 2 })
             {
-                GlobalManager.currentScenario = n;
-                using Play p = new Play("03Path", "0" + n + "_briefing_Complete=1", "0" + n + "_01_Complete=" + (part - 1));
-                p.Do("tap " + new[] { "Train", "Bus", "City" }[n - 2] + ".png", "wait 0.6");
-                Assert.Equal("level 0" + n + "_part" + part, p.lines.Last(l => l.StartsWith("level")));
+                GlobalManager.currentScenario = scenario;
+                using Play p = new Play("03Path", "0" + scenario + "_briefing_Complete=1", "0" + scenario + "_01_Complete=" + (part - 1));
+                p.Do("tap " + new[] { "Train", "Bus", "City" }[scenario - 2] + ".png", "wait 0.6");
+                Assert.Equal("level 0" + scenario + "_part" + part, p.lines.Last(l => l.StartsWith("level")));
                 p.Do("wait 8");
                 Assert.Contains("text 0/4", p.Screen());
                 for (int i = 1; i <= 4; i++) Triage(p, "Train_0" + i + "b", Right("Train_0" + i + "b"));
@@ -312,17 +312,17 @@ public class LevelTests
     {
         string[] rows = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "TriageData.txt")).Split('\n');
         Assert.Equal("", rows.Last());
-        foreach (string[] v in rows.SkipLast(1).Select(r => r.Split('\t')))
+        foreach (string[] fields in rows.SkipLast(1).Select(r => r.Split('\t')))
         {
-            Assert.True(v.Length >= 15);
-            Assert.Contains(v[6], new[] { "A", "V", "P", "U" });
-            Assert.Contains(v[10], new[] { "<2", ">2" });
-            int breaths = int.Parse(v[8]), heart = int.Parse(v[9]);
-            bool dead = breaths == 0, walks = v[14].Contains("walking"), slowRefill = v[10] == ">2", obeys = v[6] == "A";
+            Assert.True(fields.Length >= 15);
+            Assert.Contains(fields[6], new[] { "A", "V", "P", "U" });
+            Assert.Contains(fields[10], new[] { "<2", ">2" });
+            int breaths = int.Parse(fields[8]), heart = int.Parse(fields[9]);
+            bool dead = breaths == 0, walks = fields[14].Contains("walking"), slowRefill = fields[10] == ">2", obeys = fields[6] == "A";
             int sieve = dead ? 4 : walks ? 3 : breaths < 10 || breaths > 29 || slowRefill || heart > 120 ? 1 : 2;
             int start = dead ? 4 : walks ? 3 : breaths > 30 || slowRefill || !obeys ? 1 : 2;
-            int salt = dead ? 5 : walks ? 3 : breaths < 10 || breaths > 29 || slowRefill || !obeys ? (v[14].Contains("massive") ? 4 : 1) : 2;
-            Assert.Equal(new[] { sieve, salt, start }, new[] { int.Parse(v[11]), int.Parse(v[12]), int.Parse(v[13]) });
+            int salt = dead ? 5 : walks ? 3 : breaths < 10 || breaths > 29 || slowRefill || !obeys ? (fields[14].Contains("massive") ? 4 : 1) : 2;
+            Assert.Equal(new[] { sieve, salt, start }, new[] { int.Parse(fields[11]), int.Parse(fields[12]), int.Parse(fields[13]) });
             if (dead) Assert.Equal(0, heart);
         }
     }

@@ -1,4 +1,4 @@
-// Jobs 1, 2, 4 and 5: the main menu, clearing user data, scenario select and the path screen.
+// The main menu, clearing user data, scenario select and the path screen.
 using Xunit;
 
 public class MenuTests
@@ -24,8 +24,7 @@ public class MenuTests
     public void StatsPanelShowsTheSavedTotals()
     {
         using Play p = new Play("01Main", "totalStars=5", "totalTriaged=12", "totalAccuracy=83", "totalTime=140");
-        List<string> screen = p.Screen();
-        Assert.Equal(new[] { "text 5", "text 12", "text 83", "text 140" }, screen.Where(l => l.StartsWith("text") && !l.Contains("Music")));
+        Assert.Equal(new[] { "text 5", "text 12", "text 83", "text 140" }, p.Screen().Where(l => l.StartsWith("text") && !l.Contains("Music")));
     }
 
     [Fact]
